@@ -38,8 +38,8 @@ public class LevelManager : MonoBehaviour
         }
         set
         {
-            _numplays_cache = -1;
             PlayerPrefs.SetInt("numPlays", numPlays + 1);
+            _numplays_cache = -1;
             PlayerPrefs.Save();
         }
     }
@@ -136,6 +136,7 @@ public class LevelManager : MonoBehaviour
         AdHandler.hideAdvert();
         CameraFollow2D.self.menumode = false;
         Persistent.toastTimer = 1;
+        numPlays++;
         GoogleAnalytics.LogEvent("Num Plays: " + numPlays);
         Bezier.createBeziers();
 

@@ -59,6 +59,10 @@ public class LoopScript : MonoBehaviour
 	{
 		transform.localScale = Vector3.one * (inVal * 0.01f );
 	}
+	void OnTriggerEnter( Collider other )
+	{
+		planeContact();
+	}
 	public void planeContact( )
 	{
 		if( alwaysOff )
