@@ -300,7 +300,7 @@ public static class GameScene
 		mc.waterTrail2 = Hidden(Node("water_trail_r", plane.transform, 0.5f, -0.5f));
 		mc.waterTrailMiddle = Hidden(Node("water_trail_m", plane.transform, 0, -0.5f));
 		mc.santaHat = Hidden(Node("santa_hat", plane.transform, 0, 0.6f));
-		Quad("shadow", root.transform, 0, 0.01f, 1f, 2f).gameObject.AddComponent<CopyCat>().target = plane.transform;
+		Quad("plane_shadow", root.transform, 0, 0.01f, 1f, 2f).gameObject.AddComponent<CopyCat>().target = plane.transform;
 		return root;
 	}
 

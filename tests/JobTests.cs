@@ -342,7 +342,7 @@ public class JobTests
 		game.Run("hold Space", "frames 400", "hold DownArrow", "frames 60");
 		float pitch = Game.Find("plane").transform.eulerAngles.x;
 		Assert.InRange(pitch, 300f, 359f);
-		Assert.Equal(pitch, Game.Find("shadow").transform.eulerAngles.x, 0);
+		Assert.Equal(pitch, Game.Find("plane_shadow").transform.eulerAngles.x, 0);
 
 		FogProbe probe = Game.Find("game_camera").AddComponent<FogProbe>();
 		RenderSettings.fog = false;
