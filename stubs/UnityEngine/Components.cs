@@ -8,7 +8,7 @@ namespace UnityEngine
 	/// <summary>An orthographic camera: screen points map onto a plane of orthographicSize half-height.</summary>
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
+		const float orthographicSize = 5f;
 		float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -47,8 +47,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 	}
 
 	public class Texture2D : Texture
@@ -73,15 +73,13 @@ namespace UnityEngine
 		public string text = string.Empty;
 	}
 
-	/// <summary>A screen box: the transform's x and y place it in viewport space, its scale sizes it, pixelInset adds pixels.</summary>
+	/// <summary>A screen box: the transform's x and y place its centre in viewport space, its scale sizes it.</summary>
 	public class GUITexture : Behaviour
 	{
-		public Rect pixelInset;
 		public bool HitTest(Vector3 screenPosition)
 		{
 			Vector3 p = transform.position, s = transform.localScale;
-			Rect r = new Rect((p.x - s.x * 0.5f) * Screen.width + pixelInset.x, (p.y - s.y * 0.5f) * Screen.height + pixelInset.y,
-				s.x * Screen.width + pixelInset.width, s.y * Screen.height + pixelInset.height);
+			Rect r = new Rect((p.x - s.x * 0.5f) * Screen.width, (p.y - s.y * 0.5f) * Screen.height, s.x * Screen.width, s.y * Screen.height);
 			return r.Contains(screenPosition);
 		}
 	}

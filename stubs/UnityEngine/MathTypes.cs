@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : new Vector2(0, 0); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
@@ -153,12 +152,9 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
@@ -170,7 +166,6 @@ namespace UnityEngine
 		internal static System.Random rng = new System.Random(0);
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
 	public struct Rect

@@ -49,7 +49,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -123,8 +122,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }
@@ -238,7 +235,6 @@ namespace UnityEngine
 		}
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position - position); }
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 }

@@ -66,8 +66,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public float mass = 1f;
-		public bool useGravity = true;
 		public bool isKinematic;
 		public RigidbodyConstraints constraints;
 		Vector3 force, acceleration;
@@ -84,7 +82,7 @@ namespace UnityEngine
 		{
 			if (!isKinematic && constraints != RigidbodyConstraints.FreezeAll)
 			{
-				velocity += (force / mass + acceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+				velocity += (force + acceleration + Physics.gravity) * dt;   // a mass of 1, as Unity's default
 				float w = angularVelocity.magnitude;
 				if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 				transform.position += velocity * dt;
@@ -155,7 +153,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		const int DefaultRaycastLayers = ~(1 << 2);
 
 		internal static IEnumerable<Collider> Colliders()
