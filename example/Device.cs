@@ -77,9 +77,23 @@ public class Device
 
 	void Show()
 	{
-		Watch("menu", ref menu, MooManager.self == null ? null : MooManager.self.getCurrentMenuName());
+		Watch("menu", ref menu, MooManager.self == null || MooManager.self.currentMenu == null ? null : MooManager.self.getCurrentMenuName() + Texts(MooManager.self.currentMenu.transform));
 		Watch("hint", ref hint, Instructor.self == null ? null : Instructor.self.instructorText.text);
 		Watch("toast", ref toast, Persistent.self == null ? null : Persistent.self.toastText.text);
+	}
+
+	/// <summary>The texts that a menu shows, after its name.</summary>
+	static string Texts(Transform t)
+	{
+		string all = string.Empty;
+		foreach (Transform child in t)
+		{
+			TextMesh text = child.GetComponent<TextMesh>();
+			if (!child.gameObject.activeSelf) continue;
+			if (text != null && text.text != string.Empty) all += " | " + text.text;
+			all += Texts(child);
+		}
+		return all;
 	}
 
 	void Watch(string what, ref string last, string now)

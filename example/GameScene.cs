@@ -167,6 +167,7 @@ public static class GameScene
 		// menus
 		MooManager manager = Node("menus", null, UI, 0, -1).AddComponent<MooManager>();
 		Moo_Intro intro = Menu<Moo_Intro>(manager.transform);
+		intro.botomBanner = true;
 		Button("intro_play", intro.transform, 0, 0, "play");
 		Button("intro_moregames", intro.transform, 0, -1.2f, "moregames");
 		Button<MooAdvertButton>("adholder", intro.transform, -5f, -2f, "advert").renderer.enabled = false;
@@ -194,6 +195,7 @@ public static class GameScene
 		Text("loading_text", Menu<Moo_LoadingScreen>(manager.transform).transform, 0, 0, "Loading...");
 
 		Moo_LevelPassed passed = Menu<Moo_LevelPassed>(manager.transform);
+		passed.topBanner = true;
 		Text("passed_text", passed.transform, 0, 2f, "Level passed!");
 		Button("passed_next", passed.transform, 2f, 0, "next");
 		Button("passed_retry", passed.transform, 0, 0, "retry");
