@@ -228,7 +228,7 @@ public class JobTests
 	{
 		Game game = new Game().Run(Level).Play().Run("frames 20", "click btn_restart", "frames 40");
 		Assert.Equal(2, game.Log.Split("Loaded Level: 0").Length - 1);
-		Assert.Equal(2, PlayerPrefs.GetInt("numPlays"));
+		Assert.Contains("Analytics: Num Plays: 2", game.Log);
 
 		ControlHandler.buttonPressed("global_finish");
 		Vector3 end = Game.Find("end_0").transform.position;

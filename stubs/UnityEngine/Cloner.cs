@@ -66,7 +66,7 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(dst, Map(f.GetValue(src), map));
 				}
