@@ -14,8 +14,6 @@ namespace UnityEngine
 			Component comp = original as Component;
 			GameObject source = comp != null ? comp.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			bool asset = Player.buildingAsset;
-			Player.buildingAsset = false;
 			Player.DeferAwake();
 			try
 			{
@@ -26,11 +24,7 @@ namespace UnityEngine
 				foreach (KeyValuePair<Object, Object> pair in map)
 					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			}
-			finally
-			{
-				Player.buildingAsset = asset;
-				Player.FlushAwake();
-			}
+			finally { Player.FlushAwake(); }
 			return map[original];
 		}
 

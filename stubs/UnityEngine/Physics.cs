@@ -91,24 +91,25 @@ namespace UnityEngine
 			force = acceleration = Vector3.zero;
 		}
 
-		internal bool Solid(out Bounds b)
+		// The box around the body's solid colliders; returns the first of them, or null when it has none.
+		Collider Solid(out Bounds b)
 		{
 			b = new Bounds();
-			bool any = false;
+			Collider first = null;
 			foreach (Collider c in Physics.Colliders())
 				if (!c.isTrigger && c.body == this)
 				{
-					if (any) b.Encapsulate(c.bounds); else b = c.bounds;
-					any = true;
+					if (first != null) b.Encapsulate(c.bounds);
+					else { b = c.bounds; first = c; }
 				}
-			return any;
+			return first;
 		}
 
 		// Lifts the body onto the top of any solid collider that it has sunk into from above.
 		void Rest()
 		{
 			Bounds me;
-			if (!Solid(out me)) return;
+			if (Solid(out me) == null) return;
 			float lift = 0;
 			foreach (Collider c in Physics.Colliders())
 			{
@@ -129,12 +130,10 @@ namespace UnityEngine
 		{
 			Bounds me;
 			HashSet<Collider> now = new HashSet<Collider>();
-			if (Solid(out me))
+			Collider mine = Solid(out me);
+			if (mine != null)
 				foreach (Collider c in Physics.Colliders())
 					if (c.isTrigger && c.body != this && c.bounds.Intersects(me)) now.Add(c);
-			Collider mine = null;
-			foreach (Collider c in Physics.Colliders())
-				if (mine == null && !c.isTrigger && c.body == this) mine = c;
 			foreach (Collider c in now)
 				if (!triggers.Contains(c))
 				{

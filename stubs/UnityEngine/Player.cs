@@ -124,7 +124,7 @@ namespace UnityEngine
 		/// <summary>Application.LoadLevel: the scene is swapped at the end of the frame.</summary>
 		internal static void QueueLoad(int index) { sceneLoads.Add(new KeyValuePair<int, AsyncOperation>(index, null)); }
 
-		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && !b.gameObject.isAsset; }
+		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
 		static void RunStarts()
 		{
