@@ -265,6 +265,9 @@ public static class GameScene
 			grass.zPositions.Add(10f + i * 5f);
 		}
 		Quad("runway_marker", level.transform, 3f, 0.01f, 1f, 1f).gameObject.AddComponent<HideMesh>();
+		GameObject noFly = Node("nofly_zone", level.transform, 0, 100f, 600f);   // the map's far end, past every landing zone
+		Box(noFly, new Vector3(600f, 200f, 400f), true);
+		noFly.AddComponent<NoFlyZone>();
 		return level;
 	}
 

@@ -95,10 +95,15 @@ public class RuleTests
 	public void NoFlyTimeoutFailsTheLevelAsOutOfBounds()
 	{
 		Game game = new Game().Play();
-		Motorcycle_Controller.self.inNoFlyZone();
+		Transform plane = Motorcycle_Controller.self.transform.parent;
+		plane.position = new Vector3(0, 0, 600f);   // on the ground inside the map's far end
 		game.Run("frames 120");
 		Assert.StartsWith("Turn back! (10)", Persistent.self.toastText.text);
-		game.Run("frames 1000");
+		plane.position = Vector3.zero;
+		game.Run("frames 2");
+		Assert.Equal("Safe Zone", Persistent.self.toastText.text);
+		plane.position = new Vector3(0, 0, 600f);
+		game.Run("frames 1100");
 		Assert.Equal("moo_levelfailed", game.Menu);
 		Assert.Equal("You flew <color=#ff3333>out of bounds</color>!", Game.Find("failed_reason").GetComponent<TextMesh>().text);
 		Assert.Equal(Persistent.CRASH_REASON_CRASH, Persistent.crash_reason);
