@@ -11,6 +11,7 @@ public class BackScreenConnect : MonoBehaviour {
 	public static List<IASAdvert> pendingAdverts;
 
     private static float lastUpdateTime = 0;
+    private static float requestTime = 0;
     private static bool initialised = false;
     // Use this for initialization
     void Start () {
@@ -58,6 +59,7 @@ public class BackScreenConnect : MonoBehaviour {
             jsonWWW = new WWW("https://ias.adserver.example/ad/" + StaticBits.backScreenID + ".json");
             initialised = true;
             waitingForJSON = true;
+            requestTime = Time.time;
         }
     }
 
@@ -121,7 +123,7 @@ public class BackScreenConnect : MonoBehaviour {
     {
         foreach (IASAdvert a in downloadedAdverts)
         {
-            if (a.getSlotName().ToLower().IndexOf(inString.ToLower()) > -1)
+            if (a.getSlotName().ToLower() == inString.ToLower())
             {
                 if (a.getLinkURL().ToLower().IndexOf(StaticBits.bundleID.ToLower()) > -1)
                 {
@@ -137,7 +139,7 @@ public class BackScreenConnect : MonoBehaviour {
         }
 
         //If the request times out, we call reset, and then try again
-        if (initialised && waitingForJSON)
+        if (initialised && waitingForJSON && Time.time > (requestTime + 30f))
         {
             reset();
         }
@@ -145,7 +147,7 @@ public class BackScreenConnect : MonoBehaviour {
     }
     public static Texture getRandomTexture(bool tallAdvert = false)
     {
-        string retString = getRandomSlot(tallAdvert ? "1" : "2", "!");
+        string retString = getRandomSlot(tallAdvert ? "slot1" : "slot2", "!");
         if (retString != null && retString != string.Empty)
         {
             IASAdvert returnIAS = advertFromID(retString);
@@ -188,7 +190,7 @@ public class BackScreenConnect : MonoBehaviour {
 
         foreach (IASAdvert a in downloadedAdverts)
         {
-            if (a.getSlotName().ToLower().IndexOf(inString.ToLower()) > -1)
+            if (a.getSlotName().ToLower() == inString.ToLower())
             {
                 returnAdvert = a;
             }

@@ -13,6 +13,7 @@ public class IASConnect : MonoBehaviour {
 	public static List<IASAdvert> pendingAdverts;
 
     private static float lastUpdateTime = 0;
+    private static float requestTime = 0;
     public static bool do_display_when_available = false;
     public static bool do_display_when_available_bottom_left = false;
     // Use this for initialization
@@ -60,6 +61,7 @@ public class IASConnect : MonoBehaviour {
             jsonWWW = new WWW("https://ias.adserver.example/ad/" + StaticBits.IASID + ".json");
             initialised = true;
             waitingForJSON = true;
+            requestTime = Time.time;
         }
     }
 
@@ -145,7 +147,7 @@ public class IASConnect : MonoBehaviour {
         }
 
         //If the request times out, we call reset, and then try again
-        if (initialised && waitingForJSON)
+        if (initialised && waitingForJSON && Time.time > (requestTime + 30f))
         {
             reset();
         }

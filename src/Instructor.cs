@@ -122,6 +122,7 @@ public class Instructor : MonoBehaviour {
 	
 	public static void flashIndefinite(string inString, bool accelUpArrow = false, bool yokeArrow = false, bool switchArrow = false, bool radarArrow = false, bool altitude_monitor_arrow = false, bool accelDownArrow = false) {
 		flash(inString, accelUpArrow, yokeArrow, switchArrow, radarArrow, altitude_monitor_arrow, accelDownArrow);
+		if(!Motorcycle_Controller.goodToGo) return; // no hint, so no pause, during a crash
 		// This must come after flash, because flash's setText clears indefinite through hideAll.
 		indefinite = true;
 		Persistent.doHintPause();
@@ -130,7 +131,11 @@ public class Instructor : MonoBehaviour {
 	public static void flash(string inString, bool accelUpArrow = false, bool yokeArrow = false, bool switchArrow = false, bool radarArrow = false, bool altitude_monitor_arrow = false, bool accelDownArrow = false) {
 		// Repeating the text already shown restarts neither the timer nor the arrows. If several
 		// arrow flags are true, each flashArrow hides the previous target, so only the last one in
-		// this order flashes.
+		// this order flashes. During a crash nothing is shown, not even an arrow.
+		if(!Motorcycle_Controller.goodToGo) {
+			hideAllInstruction();
+			return;
+		}
 		if(inString != lastString) {
 			setText(inString);
 			flashArrow(null);

@@ -38,7 +38,7 @@ public class LevelManager : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetInt("numPlays", numPlays + 1);
+            PlayerPrefs.SetInt("numPlays", value);
             _numplays_cache = -1;
             PlayerPrefs.Save();
         }

@@ -83,7 +83,7 @@ public class MooClick : MonoBehaviour {
         {
             if (validFingers.Count > 0)
             {
-                validFingers.RemoveRange(0, validFingers.Count - 1);
+                validFingers.RemoveRange(0, validFingers.Count);
             }
             if (Input.GetMouseButton(0))
             {

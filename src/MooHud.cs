@@ -47,6 +47,7 @@ public class MooHud : MonoBehaviour {
         if (self != null)
         {
             self.topText.text = string.Empty;
+            lastTopText = string.Empty;
             ControlHandler.hideControls();
             Instructor.hideAll(false);
             hide(self.topText);

@@ -738,6 +738,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 				timeOffGround=0;
 			}
 			lastOnGround = onGround;
+			lastOnWater = onWater;
 			lastFallingSpeed = fallingSpeed;
 			last_altitude = altitude;
 		

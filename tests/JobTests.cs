@@ -198,6 +198,12 @@ public class JobTests
 		Assert.True(LevelManager.playing && Motorcycle_Controller.goodToGo);
 		Assert.True(Game.Find("plane").transform.position.z < 1f);
 		Assert.Equal(2, PlayerPrefs.GetInt("numPlays"));
+
+		Motorcycle_Controller.self.transform.parent.position = new Vector3(-150f, 1f, 20f);
+		game.Run("hold Space", "frames 60");
+		Motorcycle_Controller.self.body.velocity += Vector3.up;   // a bob while taxiing on water is no landing
+		game.Run("frames 20");
+		Assert.True(Motorcycle_Controller.self.onWater && Motorcycle_Controller.goodToGo);
 	}
 
 	[Fact]
@@ -228,6 +234,7 @@ public class JobTests
 	{
 		Game game = new Game().Run(Level).Play().Run("frames 20", "click btn_restart", "frames 40");
 		Assert.Equal(2, game.Log.Split("Loaded Level: 0").Length - 1);
+		Assert.StartsWith("Distance", MooHud.self.topText.text);
 		Assert.Contains("Analytics: Num Plays: 2", game.Log);
 
 		ControlHandler.buttonPressed("global_finish");
@@ -287,8 +294,20 @@ public class JobTests
 		game.Run("click adholder");
 		Assert.Matches("OpenURL: https://store.example/app/com.example.(skyracer|hillbiker|boatdash)", game.Log);
 		Assert.DoesNotContain("com.example.planeflight", game.Log);
-		Texture back = BackScreenConnect.getRandomTexture();
-		Assert.Equal(128, back.width);
+		for (int i = 0; i < 20; i++)
+		{
+			Assert.Equal(128, BackScreenConnect.getRandomTexture().width);
+			Assert.DoesNotContain("boatdash", MooAdvertButton.lastURL);   // slot2 is left out of wide adverts
+		}
+
+		IASConnect.reset();
+		BackScreenConnect.reset();
+		WWW pending = IASConnect.jsonWWW, pendingBack = BackScreenConnect.jsonWWW;
+		Assert.Null(IASConnect.getRandomTexture());
+		Assert.Null(BackScreenConnect.getRandomTexture());
+		Assert.True(pending == IASConnect.jsonWWW && pendingBack == BackScreenConnect.jsonWWW);
+		game.Run("frames 40");
+		Assert.True(IASConnect.has_downloaded_adverts && BackScreenConnect.has_downloaded_adverts);
 	}
 
 	[Fact]
