@@ -478,10 +478,10 @@ public class ControlHandler : MonoBehaviour {
 		
 		if(inString == "global_finish") {
 			// Puts the bike 5 units along the end point's up axis plus 1 unit of world height and
-			// faces it opposite that axis. It then sets the level state to 3 and clears hints.
+			// faces it opposite that axis. It then sets the level state to flight and clears hints.
 			Motorcycle_Controller.self.transform.position = AirportManager.currentEndPoint.transform.position + AirportManager.currentEndPoint.transform.up * 5f + new Vector3(0f, 1f, 0f);
 			Motorcycle_Controller.self.transform.forward = AirportManager.currentEndPoint.transform.up * -1f;
-			LevelScript.state = 3;
+			LevelScript.state = LevelScript.STATE_FLIGHT;
 			Instructor.hideAllInstruction();
 		}
 		
@@ -587,7 +587,7 @@ public class ControlHandler : MonoBehaviour {
 					GoogleAnalytics.LogEvent("Controls: Touch");
 				}
 			}
-			Screen.sleepTimeout = -1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			iPhoneSettings.screenCanDarken = false;
 			NativeTools.setWakeLock();
 		}

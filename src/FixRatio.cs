@@ -15,7 +15,7 @@ public class FixRatio : MonoBehaviour {
 	void Update () {
         if (frameCount % 5 == 0)
         {
-            float curRatio = (float)Screen.width / (float)Screen.height;
+            float curRatio = (float)Screen.width / Screen.height;
 
             float newScaleY = originalY / originalRatio * curRatio;
             transform.localScale = new Vector3(transform.localScale.x, newScaleY, 1);

@@ -193,7 +193,7 @@ public class LevelManager : MonoBehaviour
 
     public static void ClearLevel(bool reloadingSameLevel = false)
     {
-        Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
         iPhoneSettings.screenCanDarken = true;
         NativeTools.clearWakeLock();
         Bezier.clearBeziers();
