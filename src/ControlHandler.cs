@@ -350,8 +350,8 @@ public class ControlHandler : MonoBehaviour {
 				// Stick positions at or below -0.84 count as released; above that the stick drives
 				// throttle in forward gear or brake in reverse, with strength from
 				// getThrottleAmount.
-				double point1 = -0.84;
-				if(throttleStick.pos.y > point1) {
+				double releasePoint = -0.84;
+				if(throttleStick.pos.y > releasePoint) {
 						if(gear_forwards) {
 							throttleDown = true;
 						}

@@ -249,7 +249,7 @@ public class LevelScript : MonoBehaviour
 		if( state == STATE_LANDING)
 		{
 			float speedy = Motorcycle_Controller.self.body.velocity.magnitude;
-			bool slowerThan25 = speedy < 1f;
+			bool slowerThan1 = speedy < 1f;
 		
 			if( inExitArea && !lastInExitArea )
 			{
@@ -273,7 +273,7 @@ public class LevelScript : MonoBehaviour
 				}
 			}
 			
-			if( inExitArea && slowerThan25 )
+			if( inExitArea && slowerThan1 )
 			{
 				state = STATE_FINISHED;
 				LevelManager.hasFinishedTutorial = true;

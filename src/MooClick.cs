@@ -7,7 +7,7 @@ public class MooClick : MonoBehaviour {
     int clickTimerMax = 20;
 
     public bool runOnGui;
-    private Collider myTexture;
+    private Collider touchCollider;
     private bool initialised;
     private int clickTimer;
     private RaycastHit hitInfo;
@@ -28,9 +28,9 @@ public class MooClick : MonoBehaviour {
             }
         }
     }
-    public void initialise(Collider inTexture)
+    public void initialise(Collider inCollider)
     {
-        myTexture = inTexture;
+        touchCollider = inCollider;
         initialised = true;
     }
     // Update is called once per frame
@@ -56,7 +56,7 @@ public class MooClick : MonoBehaviour {
                 if (t.phase != TouchPhase.Canceled && t.phase != TouchPhase.Ended)
                 {
                     Ray myRay = MooCam.cam.ScreenPointToRay(new Vector3(t.position.x, t.position.y));
-                    if (Physics.Raycast(myRay, out hitInfo) && hitInfo.collider == myTexture)
+                    if (Physics.Raycast(myRay, out hitInfo) && hitInfo.collider == touchCollider)
                     {
                         LastTouch.lastTouch = 0;
                         calculateHitInfo(hitInfo);
@@ -90,7 +90,7 @@ public class MooClick : MonoBehaviour {
                 Ray myRay = MooCam.cam.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(myRay, out hitInfo))
                 {
-                    if (hitInfo.collider == myTexture)
+                    if (hitInfo.collider == touchCollider)
                     {
                         calculateHitInfo(hitInfo);
                         return true;
@@ -103,7 +103,7 @@ public class MooClick : MonoBehaviour {
 
     public bool clicked()
     {
-        if (myTexture == null)
+        if (touchCollider == null)
         {
             return false;
         }
@@ -131,7 +131,7 @@ public class MooClick : MonoBehaviour {
 
                     if (Physics.Raycast(myRay, out hitInfo))
                     {           
-                        if (hitInfo.collider == myTexture)
+                        if (hitInfo.collider == touchCollider)
                         {
                             canAccept = false;
                         }
@@ -159,7 +159,7 @@ public class MooClick : MonoBehaviour {
                 Ray myRay = MooCam.cam.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(myRay, out hitInfo))
                 {
-                    if (hitInfo.collider == myTexture)
+                    if (hitInfo.collider == touchCollider)
                     {
                         if (Input.GetMouseButtonDown(0))
                         {

@@ -26,11 +26,11 @@ public class MooLevelButton : MooButton
 
 	public override void performClick()
 	{
-        temporaryFunction();
+        chooseLevel();
 	}
 
     
-	void temporaryFunction()
+	void chooseLevel()
 	{
 		SoundHandler.playClip(SoundHandler.self.clip_button, true);
 
@@ -58,7 +58,7 @@ public class MooLevelButton : MooButton
 		    else
 		    {
                 SoundHandler.playClip(SoundHandler.self.clip_crash_2, true);
-                MooManager.self.messageBoxOK("Locked!","Play the "+TT.blue("previous level")+" first!",HandleHandleokFunctioninOKFunction);
+                MooManager.self.messageBoxOK("Locked!","Play the "+TT.blue("previous level")+" first!",backToLevelSelect);
 		    }
 
 		}
@@ -66,7 +66,7 @@ public class MooLevelButton : MooButton
 		updateValues(true);
 	}
 
-    void HandleHandleokFunctioninOKFunction()
+    void backToLevelSelect()
     {
         Moo_LevelSelectSimple.show();
     }
@@ -86,24 +86,24 @@ public class MooLevelButton : MooButton
 	void updateValues(bool force = false)
 	{
 		
-		bool test = force;
+		bool changed = force;
 
 		if (_lastNumAvailableLevels != PlayerPrefs.GetInt("levelMax", 0))
 		{
-			test = true;
+			changed = true;
 		}
 
 		if (_lastNumStars != PlayerPrefs.GetInt("completed_" + myID.ToString(), 0))
 		{
-			test = true;
+			changed = true;
 		}
 
 		if (!_setOnce)
 		{
-			test = true;
+			changed = true;
 		}
 
-		if (test)
+		if (changed)
 		{
 			_setOnce = true;
 

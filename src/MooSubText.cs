@@ -69,25 +69,25 @@ public class MooSubText : MonoBehaviour {
         // Split string by " " 
         string[] words = input.Split(" "[0]);
         string result = string.Empty;
-        string temp = string.Empty;
+        string currentLine = string.Empty;
 
         foreach (string s in words)
         {
-            string temp2 = temp + " " + s;
+            string longerLine = currentLine + " " + s;
             // If adding the new word to the current line would be too long,
             // then put the word on a new line
-            if (temp2.Length > lineLength)
+            if (longerLine.Length > lineLength)
             {
-                result = result + temp + "\n";
-                temp = s;
+                result = result + currentLine + "\n";
+                currentLine = s;
             }
             else
             {
-                temp = temp2;
+                currentLine = longerLine;
             }
         }
 
-        result += temp;
+        result += currentLine;
         return result.Substring(1, result.Length - 1);
     }
 
