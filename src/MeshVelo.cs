@@ -33,8 +33,7 @@ public class MeshVelo : MonoBehaviour
 			
 			if( needleHolder != null )
 			{
-				float val = Motorcycle_Controller.forwardSpeed;
-				float percent = val*100f/700f;
+				float percent = Motorcycle_Controller.forwardSpeed*100f/700f;
 				percent *= 140f;
 				
 				if( percent < 0 )

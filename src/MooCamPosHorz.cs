@@ -32,8 +32,7 @@ public class MooCamPosHorz : MonoBehaviour {
                     {
                         tmpVal = 1f - m_horzVal;
                     }
-                    Vector3 cachePosition = new Vector3(MooCam.cam.ScreenToWorldPoint(new Vector3(Screen.width * tmpVal, 0, 0)).x, _startY, _startZ);
-                    transform.position = cachePosition;
+                    transform.position = new Vector3(MooCam.cam.ScreenToWorldPoint(new Vector3(Screen.width * tmpVal, 0, 0)).x, _startY, _startZ);
                     
                     if (m_disableAfterStart)
                     {
@@ -44,9 +43,8 @@ public class MooCamPosHorz : MonoBehaviour {
         }
         else
         {
-            Vector3 unTempPos = MooCam.cam.WorldToScreenPoint(transform.position);
-            float closestHorz = unTempPos.x / Screen.width;
-            m_horzVal = closestHorz;
+            Vector3 screenPos = MooCam.cam.WorldToScreenPoint(transform.position);
+            m_horzVal = screenPos.x / Screen.width;
         }
         frameCount++;
 	}

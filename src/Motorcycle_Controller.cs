@@ -801,8 +801,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 			g.renderer.material = sourceMaterials;
 		} 
 		foreach (Transform tee in g.transform) {
-			GameObject go = tee.gameObject;
-			setSkinRecursive(go,sourceMaterials);
+			setSkinRecursive(tee.gameObject,sourceMaterials);
 		}
 	}
 	
